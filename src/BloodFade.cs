@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class BloodFade : MonoBehaviour
+{
+    SpriteRenderer r;
+    public float alphaStep;
+
+    void Start()
+    {
+        r = GetComponent<SpriteRenderer>();
+        transform.localScale = new Vector3(Random.Range(0.5f, 3), Random.Range(0.5f, 3), 0);     
+    }
+
+    void FixedUpdate()
+    {
+        Color color = r.color - new Color(0, 0, 0, alphaStep);
+        r.color = color;
+
+        if (r.color.a < 0.01) {
+            Destroy(gameObject);
+        }
+    }
+}
