@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class Boss : Mob {
 
-    public float DarkAuraDmg;
+    public int DarkAuraDmg;
     public float DarkAruaInterval;
     private float darkAuraCoolDown;
     private float animationCooldown;
@@ -51,7 +51,7 @@ public class Boss : Mob {
     void OnTriggerStay2D(Collider2D col) {
         if(col.gameObject.tag == "Hero" && Time.time >= animationCooldown) {
             StartCoroutine(PulseDelay());
-            animationCooldown = Time.time + darkAuraCoolDown;
+            animationCooldown = Time.time + DarkAruaInterval;
         }
         if(col.gameObject.tag == "Hero" && Time.time >= darkAuraCoolDown) {
             col.gameObject.SendMessage("Damage", DarkAuraDmg);

@@ -2,6 +2,9 @@ using UnityEngine;
 
 public class Dark_Aura : MonoBehaviour
 {
+    public float radius;
+    public int damage;
+
     void Start()
     {
         Invoke("Dark_Aura_Damage", 1f);
@@ -11,14 +14,14 @@ public class Dark_Aura : MonoBehaviour
 
     }
 
-    void Dark_Aura_Damage(Vector3 location, float radius, float damage)
+    void Dark_Aura_Damage()
     {
-        Collider[] hitColliders = Physics.OverlapSphere(location, radius);
-        foreach (Collider collider in hitColliders) {
+        Collider2D[] hitColliders = Physics2D.OverlapCircleAll(transform.position, radius);
+        foreach (Collider2D collider in hitColliders) {
             GameObject g = collider.gameObject;
             if (g.tag == "Hero")
             {
-                gameObject.SendMessage("Damage", 5.0f);
+                g.SendMessage("Damage", damage);
             }
         }
         Invoke("Dark_Aura_Damage", 1f);

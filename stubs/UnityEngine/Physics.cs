@@ -43,6 +43,12 @@ public static class Physics2D
         return Engine.Active<Collider2D>().Where(c => Overlap(area, c.bounds)).ToArray();
     }
 
+    public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) => Engine.Active<Collider2D>().Where(c =>
+    {
+        float dx = Mathf.Clamp(point.x, c.bounds.min.x, c.bounds.max.x) - point.x, dy = Mathf.Clamp(point.y, c.bounds.min.y, c.bounds.max.y) - point.y;
+        return dx * dx + dy * dy <= radius * radius;
+    }).ToArray();
+
     internal static bool Overlap(Bounds a, Bounds b) => a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y;
 }
 
