@@ -183,6 +183,7 @@ public class GameController : MonoBehaviour
 		if(room_costs[roomName] <= gold) {
 			gold -= room_costs[roomName];
 			GameObject new_room = Instantiate(room_types[roomName], start_room.transform.position + new Vector3(2.0F, 0.0F, 0.0F), start_room.transform.rotation) as GameObject;
+            rooms.AddFirst(new_room);
             GameObject prefab = room_types[roomName];
             SpriteRenderer sr = prefab.GetComponent<SpriteRenderer>();
             Debug.Log(sr.bounds.size.x);
@@ -200,6 +201,8 @@ public class GameController : MonoBehaviour
 			else{
 				gold += 1000;
 			}
+			start_room.transform.position += new Vector3(rooms.First.Value.GetComponent<SpriteRenderer>().bounds.size.x, 0.0F, 0.0F);
+			Destroy(rooms.First.Value);
 			rooms.RemoveFirst();
 		}
 	}   
