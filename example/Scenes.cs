@@ -100,7 +100,7 @@ public static class Scenes
     }
 
     // Mob's stats are private serialized fields: set as Unity's scene loading sets them.
-    public static T Stats<T>(T mob, int damage, int health, int speed) where T : Mob
+    static T Stats<T>(T mob, int damage, int health, int speed) where T : Mob
     {
         foreach (var (field, value) in new[] { ("dammage", damage), ("maxhealth", health), ("speed", speed) })
             typeof(Mob).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mob, value);
