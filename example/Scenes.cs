@@ -56,7 +56,6 @@ public static class Scenes
         controller.antimagic_room_cost = controller.slow_room_cost = controller.weakness_room_cost = 500;
         controller.funnel_room_cost = 1000;
 
-        // Rooms are added on the left, by the start room; the boss is on the right.
         controller.start_room = Make("Start Room");
         controller.spawn_zone = Make("Spawn Zone", -2, parent: controller.start_room).transform;
         Box(controller.spawn_zone.gameObject, 3, 0, true);
@@ -240,7 +239,6 @@ public static class Scenes
         box.isTrigger = trigger;
     }
 
-    // Heroes, monsters and arrows move by a constant force along their facing.
     static void Moves(GameObject mover, float force)
     {
         mover.AddComponent<Rigidbody2D>();

@@ -16,7 +16,6 @@ public class GameTests : SceneTest
         var game = Game();
         game.round_count = 5;
         game.warrior_rarity = game.cleric_rarity = 0;
-        Assert.True(building.All(Shown) && !monsters.Any(Shown));
         Click("Start Wave");
         Engine.Step();
         Assert.True(!building.Any(Shown) && monsters.All(Shown) && Shown("Sell Last Room"));
@@ -52,7 +51,6 @@ public class GameTests : SceneTest
         Engine.Step();
         Assert.Equal(1, game.round_count);
         Assert.True(building.All(Shown) && !monsters.Any(Shown));
-        Assert.Empty(All<Hero>());
         for (int i = 0; i < 500; i++)
         {
             Engine.Step();

@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The stand-in's scene, time and input are global: each test runs alone, on a fresh scene.
+// The stand-in's state is global: each test runs alone, on a fresh scene.
 public abstract class SceneTest
 {
     protected SceneTest()

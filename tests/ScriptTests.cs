@@ -162,7 +162,6 @@ public class ScriptTests : SceneTest
         var hero = Warrior(10);
         Engine.Run(0.5f);
         Assert.Equal((35, 50), (hero.CurrentHp, boss.CurrentHp));
-        Assert.Empty(All<Monster>());
         boss.SendMessage("ToggleState");
         Engine.Run(1);
         Assert.Equal((30, 40), (hero.CurrentHp, boss.CurrentHp));

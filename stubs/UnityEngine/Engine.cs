@@ -149,7 +149,7 @@ public static class Engine
             Later(Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : step / 2), owner, () => Resume(owner, routine));
     }
 
-    // As in Unity, a collider moves with its object's or its parent's body, and only different bodies touch.
+    // As in Unity, a collider moves with its object's or its parent's body; only different bodies touch.
     static Rigidbody2D Body(Collider2D collider) => collider.GetComponent<Rigidbody2D>() ?? collider.transform.parent?.GetComponent<Rigidbody2D>();
 
     static void Tell(Collider2D to, Collider2D other, string phase)

@@ -17,10 +17,9 @@ public class ConstantForce2D : Component
 public class Collider2D : Behaviour
 {
     public bool isTrigger;
-    public Vector2 offset;
     internal virtual Vector2 Size => new Vector2(0, 0);
-    // Centred on position + offset, size times the absolute scale; rotation is left out.
-    public Bounds bounds => new Bounds(transform.position + (Vector3)offset, transform.Scaled(Size));
+    // Centred on position, size times the absolute scale; rotation is left out.
+    public Bounds bounds => new Bounds(transform.position, transform.Scaled(Size));
 }
 
 public class BoxCollider2D : Collider2D
@@ -52,7 +51,7 @@ public static class Physics2D
     internal static bool Overlap(Bounds a, Bounds b) => a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y;
 }
 
-// The 3D engine's: the game has no 3D bodies, so there is never one to find.
+// The game has no 3D bodies: there is never one to find.
 public class Collider : Component { }
 
 public static class Physics
