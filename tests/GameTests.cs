@@ -62,7 +62,7 @@ public class GameTests : SceneTest
     public void The_boss_killed_is_gone_and_Game_Over_loads_3_seconds_later()
     {
         var game = Game();
-        game.boss.SendMessage("Damage", 60);
+        game.boss.SendMessage("Damage", 100);
         Assert.True(game.boss == null);
         Engine.Run(2.9f);
         Assert.Equal("Game", Scenes.current);
