@@ -156,7 +156,7 @@ public static class Scenes
         var bossScript = Stats(boss.AddComponent<Boss>(), 5, 60, 0);
         bossScript.zombie = zombie;
         bossScript.ZombieInterval = 8;
-        bossScript.DarkAuraDmg = 5;
+        bossScript.DarkAuraDmg = 30;
         bossScript.DarkAruaInterval = 1;
         bossScript.system = system;
         Make("Zombie Spawn", 8.5f, parent: boss).transform.rotation = boss.transform.rotation;

@@ -61,7 +61,7 @@ public class Boss : Mob {
 
     IEnumerator DelayCoolDownReset() 
 	{
-        yield return new WaitForSeconds(0.1f);
+        yield return new WaitForFixedUpdate();
         darkAuraCoolDown = animationCooldown;
 	}
 

@@ -175,21 +175,18 @@ public class ScriptTests : SceneTest
     }
 
     [Fact]
-    public void Boss_aura_hurts_a_hero_in_it_by_DarkAuraDmg_in_pulses_once_per_interval_during_a_wave()
+    public void Boss_aura_hurts_each_hero_in_it_by_DarkAuraDmg_once_per_interval_during_a_wave()
     {
         var boss = Scenes.Boss(Scenes.Monster("Zombie", 5, 20, 0), null);
         boss.SendMessage("ToggleState");
-        var hero = Warrior(10, -1.6f, health: 1000);
+        var heroes = new[] { Warrior(10, -1.6f, health: 1000), Warrior(10, 1.6f, health: 1000) };
         var hp = new List<int>();
         for (int i = 0; i < 5; i++)
         {
             Engine.Run(0.5f);
-            hp.Add(hero.CurrentHp);
+            hp.AddRange(heroes.Select(hero => hero.CurrentHp));
         }
-        int pulse = 1000 - hp[0];
-        Assert.Equal(new[] { 1000 - pulse, 1000 - pulse, 1000 - 2 * pulse, 1000 - 2 * pulse, 1000 - 3 * pulse }, hp);
-        Assert.Equal(0, pulse % 5);
-        Assert.InRange(pulse, 5, 50);
+        Assert.Equal(new[] { 970, 970, 970, 970, 940, 940, 940, 940, 910, 910 }, hp);
     }
 
     [Fact]

@@ -62,6 +62,8 @@ public class WaitForSeconds
     public WaitForSeconds(float seconds) => this.seconds = seconds;
 }
 
+public class WaitForFixedUpdate { }
+
 // The host side: runs the scene the host builds, one fixed step at a time.
 public static class Engine
 {
@@ -146,7 +148,7 @@ public static class Engine
     internal static void Resume(MonoBehaviour owner, IEnumerator routine)
     {
         if (routine.MoveNext())
-            Later(Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : step / 2), owner, () => Resume(owner, routine));
+            Later(Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : 0), owner, () => Resume(owner, routine));
     }
 
     // As in Unity, a collider moves with its object's or its parent's body; only different bodies touch.
