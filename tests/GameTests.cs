@@ -88,4 +88,14 @@ public class GameTests : SceneTest
         Assert.Equal(1000, game.gold);
         Assert.Empty(All<SpriteRenderer>());
     }
+
+    [Fact]
+    public void The_start_refuses_a_line_that_lacks_a_word_or_a_number_and_plays_on()
+    {
+        var shown = new System.IO.StringWriter();
+        System.Console.SetIn(new System.IO.StringReader("click\nmouse 5\nscroll x\nwait\nclick Saw Room"));
+        System.Console.SetOut(shown);
+        typeof(Scenes).Assembly.EntryPoint.Invoke(null, new[] { new string[0] });
+        Assert.Matches("(refused.*\n.*\n){4}4\n.*Gold: 500", shown.ToString());
+    }
 }
