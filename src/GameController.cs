@@ -182,7 +182,7 @@ public class GameController : MonoBehaviour
 		// Adds a Room to the Dungeon if player has enough gold
 		if(room_costs[roomName] <= gold) {
 			gold -= room_costs[roomName];
-			GameObject new_room = Instantiate(room_types[roomName], start_room.transform.position + new Vector3(2.0F, 0.0F, 0.0F), start_room.transform.rotation) as GameObject;
+			GameObject new_room = Instantiate(room_types[roomName], start_room.transform.position + new Vector3(2.0F, 0.0F, 0.0F), start_room.transform.rotation);
             rooms.AddFirst(new_room);
             GameObject prefab = room_types[roomName];
             SpriteRenderer sr = prefab.GetComponent<SpriteRenderer>();
