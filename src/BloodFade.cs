@@ -13,8 +13,7 @@ public class BloodFade : MonoBehaviour
 
     void FixedUpdate()
     {
-        Color color = r.color - new Color(0, 0, 0, alphaStep);
-        r.color = color;
+        r.color -= new Color(0, 0, 0, alphaStep);
 
         if (r.color.a < 0.01) {
             Destroy(gameObject);

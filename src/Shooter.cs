@@ -9,8 +9,7 @@ public class Shooter : MonoBehaviour {
 void FixedUpdate()
 {
   if(Time.time>=cooldown){
-    Quaternion rot;
-    rot = new Quaternion();
+    Quaternion rot = new Quaternion();
     rot.eulerAngles = transform.rotation.eulerAngles + new Vector3(0, 0, 90);
     Instantiate(arrow, transform.position, rot);
     cooldown = Time.time + interval;
